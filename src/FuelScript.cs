@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+	public class FuelScript : MonoBehaviour {
+
+	public bool showFuel;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+	public class ScoreKeeper : MonoBehaviour {
+
+	public int score;
+	public bool showScore;
+}
