@@ -69,6 +69,12 @@ using UnityEngine;
 			else if (touch == TouchPhase.Canceled)
 				previousDelta = 0;
  
+			else if (touch == TouchPhase.Ended) {
+				// The last frame's movement, as a speed per second, starts the glide.
+				timeTouchPhaseEnded = Time.time;
+				scrollVelocity = previousDelta / Time.deltaTime;
+			}
+ 
 			else if (touch == TouchPhase.Moved) {
 				// A one-finger drag moves the page by the finger's vertical movement this frame.
 				previousDelta = Input.touches[0].deltaPosition.y;
