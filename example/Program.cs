@@ -123,13 +123,14 @@ public static class Program {
 			string[] words = line.Trim().Split(' ', 2);
 			string rest = words.Length > 1 ? words[1] : "";
 			int frames;
+			Touch[] touches;
 			if (words[0] == "frames" && int.TryParse(rest, out frames))
 				for (int i = 0; i < frames; i++)
 					Scenes.Step();
 			else if (words[0] == "click")
 				Scenes.Step(rest);
-			else if (words[0] == "touch" && Touch(rest) != null)
-				Scenes.Step(null, Touch(rest));
+			else if (words[0] == "touch" && (touches = Touch(rest)) != null)
+				Scenes.Step(null, touches);
 			else if (words[0] == "call" && Call(rest))
 				Scenes.Step();
 			else if (words[0] == "show")
