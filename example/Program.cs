@@ -88,12 +88,11 @@ public static class Scenes {
 	static Texture Image (string name) { return new Texture { name = name }; }
 
 	/// <summary>
-	/// Plays one frame with that button pressed and that touch, then loads the scene that a script
-	/// asked for, printing what the frame drew first.
+	/// Plays one frame with that button pressed, then loads the scene that a script asked for,
+	/// printing what the frame drew first.
 	/// </summary>
-	public static void Step (string press = null, Touch[] touches = null) {
+	public static void Step (string press = null) {
 		Engine.pressed = press;
-		Input.touches = touches ?? new Touch[0];
 		Engine.Frame();
 		string level = Application.levelToLoad;
 		if (level == null)
@@ -101,6 +100,14 @@ public static class Scenes {
 		Application.levelToLoad = null;
 		Print();
 		Console.WriteLine(Load(level) ? "loaded " + level : "unknown scene " + level);
+	}
+
+	/// <summary>
+	/// Plays one frame with one finger touching in that phase, moved dy this frame.
+	/// </summary>
+	public static void Touch (TouchPhase phase, float dy) {
+		Input.touches = new[] { new Touch { phase = phase, deltaPosition = new Vector2(0, dy) } };
+		Step();
 	}
 
 	public static void Print () {
@@ -122,15 +129,17 @@ public static class Program {
 		{
 			string[] words = line.Trim().Split(' ', 2);
 			string rest = words.Length > 1 ? words[1] : "";
+			string[] touch = rest.Split(' ');
 			int frames;
-			Touch[] touches;
+			TouchPhase phase;
+			float dy;
 			if (words[0] == "frames" && int.TryParse(rest, out frames))
 				for (int i = 0; i < frames; i++)
 					Scenes.Step();
 			else if (words[0] == "click")
 				Scenes.Step(rest);
-			else if (words[0] == "touch" && (touches = Touch(rest)) != null)
-				Scenes.Step(null, touches);
+			else if (words[0] == "touch" && touch.Length == 2 && Enum.TryParse(touch[0], out phase) && float.TryParse(touch[1], out dy))
+				Scenes.Touch(phase, dy);
 			else if (words[0] == "call" && Call(rest))
 				Scenes.Step();
 			else if (words[0] == "show")
@@ -145,15 +154,6 @@ public static class Program {
 			}
 			Scenes.Print();
 		}
-	}
-
-	static Touch[] Touch (string text) {
-		string[] words = text.Split(' ');
-		TouchPhase phase;
-		float dy;
-		if (words.Length != 2 || !Enum.TryParse(words[0], out phase) || !float.TryParse(words[1], out dy))
-			return null;
-		return new[] { new Touch { phase = phase, deltaPosition = new Vector2(0, dy) } };
 	}
 
 	/// <summary>

@@ -25,10 +25,6 @@ public class JobTests {
 			Scenes.Step();
 	}
 
-	static void Touch (TouchPhase phase, float dy) {
-		Scenes.Step(null, new[] { new Touch { phase = phase, deltaPosition = new Vector2(0, dy) } });
-	}
-
 	static bool Drew (string text) { return GUI.drawn.Any(line => line.Contains(text)); }
 
 	// The x and y at which the last frame drew that text.
@@ -78,11 +74,11 @@ public class JobTests {
 		Start("Main");
 		Assert.False(Drew("Copyright"));
 		Scenes.Step("Info");
-		Touch(TouchPhase.Began, 0);
+		Scenes.Touch(TouchPhase.Began, 0);
 		Assert.False(Drew("Info"));
-		Touch(TouchPhase.Moved, 30);
+		Scenes.Touch(TouchPhase.Moved, 30);
 		Assert.Equal(-30, At("Copyright")[1]);
-		Touch(TouchPhase.Ended, 0);
+		Scenes.Touch(TouchPhase.Ended, 0);
 		Frames(1);
 		Assert.True(At("Copyright")[1] < -50);
 		Frames(20);
