@@ -394,7 +394,8 @@ int resets;
 	public void PerformCarReset(){
 		
 		// can be reset in catapult case
-		payload.active = false;
+		if (payload)
+			payload.active = false;
 		
 		theCar.transform.position = this.checkPointPosition;
 		theCar.transform.localEulerAngles = this.checkPointEulerAngles;
@@ -421,7 +422,7 @@ int resets;
 		theCar.transform.position = carPosition;
 		
 		// The payload script's flags are cleared so its reload menu does not show after the reset.
-		if (hasPayload > 0)
+		if (hasPayload > 0 && payload)
 		{
 			thePayloadScript.showReloadMenu = false;
 			thePayloadScript.droppedPayload = false;

@@ -95,7 +95,7 @@ using UnityEngine;
 			
 			scrollPosition.y += frameVelocity * Time.deltaTime;	
 						
-			if (t >= inertiaDuration)
+			if (t >= 1)
 				scrollVelocity = 0;
 		}
 	}

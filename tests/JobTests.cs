@@ -81,7 +81,7 @@ public class JobTests {
 		Scenes.Touch(TouchPhase.Ended, 0);
 		Frames(1);
 		Assert.True(At("Copyright")[1] < -50);
-		Frames(20);
+		Frames(30);
 		int stopped = At("Copyright")[1];
 		Frames(5);
 		Assert.Equal(stopped, At("Copyright")[1]);
@@ -162,6 +162,18 @@ public class JobTests {
 		Assert.True(payload.active);
 		Assert.Equal("(100.0, 14.1, 49.0)", payload.transform.position.ToString());
 		Assert.True(Get<CarMain>("Main").carEnabled);
+	}
+
+	[Fact]
+	public void ResetWorksInALevelWithoutAPayload () {
+		SecuredPlayerPrefs.SetInt("hasPayload", 1);
+		Scenes.Load("Track1Scene");
+		Menu.payload = null;
+		Frames(1);
+		Menu.theCar.transform.position = new Vector3(5, 40, 7);
+		Scenes.Step("CarReset");
+		Scenes.Step("Yes");
+		Assert.Equal("(100.0, 13.3, 50.0)", Menu.theCar.transform.position.ToString());
 	}
 
 	[Fact]
