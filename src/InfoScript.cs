@@ -59,23 +59,23 @@ using UnityEngine;
 		
 		if (Input.touchCount == 1) {
  
-			var touch = Input.touches[0].phase;
+			var phase = Input.touches[0].phase;
  
-			if (touch == TouchPhase.Began) {
+			if (phase == TouchPhase.Began) {
 				previousDelta = 0;
 				scrollVelocity = 0;
 			}
  
-			else if (touch == TouchPhase.Canceled)
+			else if (phase == TouchPhase.Canceled)
 				previousDelta = 0;
  
-			else if (touch == TouchPhase.Ended) {
+			else if (phase == TouchPhase.Ended) {
 				// The last frame's movement, as a speed per second, starts the glide.
 				timeTouchPhaseEnded = Time.time;
 				scrollVelocity = previousDelta / Time.deltaTime;
 			}
  
-			else if (touch == TouchPhase.Moved) {
+			else if (phase == TouchPhase.Moved) {
 				// A one-finger drag moves the page by the finger's vertical movement this frame.
 				previousDelta = Input.touches[0].deltaPosition.y;
 				scrollPosition.y += Input.touches[0].deltaPosition.y;
