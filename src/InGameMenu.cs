@@ -413,12 +413,10 @@ int resets;
 		// Note this only works if no off set needed -- could go in air
 		// to be safe...
 		
-		float y;
 		// +1 keeps the car above the ground so it falls into place. For example, terrain at 12.3
 		// gives y = 13.3.
-		y = Terrain.activeTerrain.SampleHeight(theCar.transform.position) + 1; // causes it to fall in place...
 		Vector3 carPosition = theCar.transform.position;
-		carPosition.y = y;
+		carPosition.y = Terrain.activeTerrain.SampleHeight(theCar.transform.position) + 1; // causes it to fall in place...
 		theCar.transform.position = carPosition;
 		
 		// The payload script's flags are cleared so its reload menu does not show after the reset.

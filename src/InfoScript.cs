@@ -34,11 +34,7 @@ using UnityEngine;
 		// view, so it scrolls with the text.
 		scrollPosition = GUI.BeginScrollView(new Rect(0, 0, Screen.width, Screen.height), scrollPosition, new Rect(0, 0, Screen.width - 20, 900)); 
 	
-		string infoText;
-		
-		infoText = "Copyright Example Studio 2013\nPowered by Edy's Vehicles";
-
-		GUI.Label(new Rect(20,0,Screen.width -40, 900), infoText);
+		GUI.Label(new Rect(20,0,Screen.width -40, 900), "Copyright Example Studio 2013\nPowered by Edy's Vehicles");
 
 		int szx;
 		int szy;
